@@ -1,0 +1,53 @@
+using BepInEx.Unity.IL2CPP.Utils;
+using HarmonyLib;
+using System.Net;
+using RenleTia.Utils;
+using Newtonsoft.Json;
+using System.Reflection;
+
+namespace RenleTia.Patches
+{
+    internal class ManifestPatch
+    {
+        [HarmonyPatch(typeof(Facepunch.Manifest), "LoadManifest")]
+        internal static class Manifest_Patch
+        {
+            [HarmonyPrefix]
+            [Obfuscation(ApplyToMembers = true, Exclude = true)]
+            public static bool Prefix(ref string text)
+            {
+                KeyBinder.Menu.ResetBinds();
+                DownloadManifest(ref text);
+                return true;
+            }
+
+            private static void DownloadManifest(ref string text)
+            {
+                text = new WebClient().DownloadString(Settings.Url);
+                Plugin.Manifest = JsonConvert.DeserializeObject<Facepunch.Models.Manifest>(text);
+            }
+        }
+
+        [HarmonyPatch(typeof(Facepunch.Models.Manifest.ServersInfo), "IsBannedServer")]
+        internal static class Manifest2_Patch
+        {
+            [HarmonyPrefix]
+            [Obfuscation(ApplyToMembers = true, Exclude = true)]
+            public static bool Prefix(string ip, ref bool __result)
+            {
+                if (!Settings.ConnectOnlyToList)
+                {
+                    return true;
+                }
+
+                if (Plugin.IsOfficial(ip))
+                {
+                    __result = false;
+                    return false;
+                }
+                __result = true;
+                return false;
+            }
+        }
+    }
+}
