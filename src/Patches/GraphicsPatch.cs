@@ -95,7 +95,7 @@ namespace RenleTia.Patches
         {
             [Obfuscation(ApplyToMembers = true, Exclude = true)]
             [HarmonyPrefix]
-            public static bool Prefix(TreeLOD.State __instance)
+            public static bool Prefix(RendererLOD.State __instance)
             {
                 if (Settings.OptimizeShadows.Value)
                 {
