@@ -22,7 +22,14 @@ namespace RenleTia.Patches
 
             private static void DownloadManifest(ref string text)
             {
-                text = new WebClient().DownloadString(Settings.Url);
+                try
+                {
+                    text = new WebClient().DownloadString(Settings.Url);
+                }
+                catch (WebException)
+                {
+                    return;
+                }
                 Plugin.Manifest = JsonConvert.DeserializeObject<Facepunch.Models.Manifest>(text);
             }
         }
