@@ -12,7 +12,7 @@ namespace RenleTia.Patches
     internal class GraphicsPatch
     {
         [HarmonyPatch(typeof(FoliageCell), "CalculateLOD", null)]
-        internal static class FoliageCellPatch1
+        internal static class FoliageCellPatch
         {
             [Obfuscation(ApplyToMembers = true, Exclude = true)]
             [HarmonyPostfix]
@@ -46,7 +46,7 @@ namespace RenleTia.Patches
             typeof(float),
             typeof(float)
         })]
-        internal static class LightLODPatch1
+        internal static class LightLODPatch
         {
             [Obfuscation(ApplyToMembers = true, Exclude = true)]
             [HarmonyPrefix]
@@ -61,7 +61,7 @@ namespace RenleTia.Patches
         }
 
         [HarmonyPatch(typeof(TreeLOD.State), "Show")]
-        internal static class TreeLODPatch1
+        internal static class TreeLODPatch
         {
             [Obfuscation(ApplyToMembers = true, Exclude = true)]
             [HarmonyPrefix]
@@ -76,7 +76,7 @@ namespace RenleTia.Patches
         }
 
         [HarmonyPatch(typeof(MeshLOD.State), "Show")]
-        internal static class MeshLODPatch1
+        internal static class MeshLODPatch
         {
             [Obfuscation(ApplyToMembers = true, Exclude = true)]
             [HarmonyPrefix]
@@ -91,7 +91,7 @@ namespace RenleTia.Patches
         }
 
         [HarmonyPatch(typeof(RendererLOD.State), "Show")]
-        internal static class RendererLODPatch1
+        internal static class RendererLODPatch
         {
             [Obfuscation(ApplyToMembers = true, Exclude = true)]
             [HarmonyPrefix]
@@ -106,7 +106,7 @@ namespace RenleTia.Patches
         }
 
         [HarmonyPatch(typeof(ConVar.Graphics), "EnforceShadowDistanceBounds", null)]
-        internal static class GraphicsPatch1
+        internal static class ShadowDistancePatch
         {
             [Obfuscation(ApplyToMembers = true, Exclude = true)]
             [HarmonyPrefix]
@@ -122,7 +122,7 @@ namespace RenleTia.Patches
         }
 
         [HarmonyPatch(typeof(Climate), "GetFog", null)]
-        internal static class WeatherPatch1
+        internal static class FogPatch
         {
             [Obfuscation(ApplyToMembers = true, Exclude = true)]
             [HarmonyPrefix]
@@ -138,7 +138,7 @@ namespace RenleTia.Patches
         }
 
         [HarmonyPatch(typeof(Climate), "GetRain", null)]
-        internal static class WeatherPatch2
+        internal static class RainPatch
         {
             [Obfuscation(ApplyToMembers = true, Exclude = true)]
             [HarmonyPrefix]
@@ -154,7 +154,7 @@ namespace RenleTia.Patches
         }
 
         [HarmonyPatch(typeof(Climate), "GetSnow", null)]
-        internal static class WeatherPatch3
+        internal static class SnowPatch
         {
             [Obfuscation(ApplyToMembers = true, Exclude = true)]
             [HarmonyPrefix]
@@ -170,7 +170,7 @@ namespace RenleTia.Patches
         }
 
         [HarmonyPatch(typeof(Climate), "GetWind", null)]
-        internal static class WeatherPatch4
+        internal static class WindPatch
         {
             [Obfuscation(ApplyToMembers = true, Exclude = true)]
             [HarmonyPrefix]

@@ -9,7 +9,7 @@ namespace RenleTia.Patches
     internal class ManifestPatch
     {
         [HarmonyPatch(typeof(Facepunch.Manifest), "LoadManifest")]
-        internal static class Manifest_Patch
+        internal static class LoadManifestPatch
         {
             [HarmonyPrefix]
             [Obfuscation(ApplyToMembers = true, Exclude = true)]
@@ -35,7 +35,7 @@ namespace RenleTia.Patches
         }
 
         [HarmonyPatch(typeof(Facepunch.Models.Manifest.ServersInfo), "IsBannedServer")]
-        internal static class Manifest2_Patch
+        internal static class IsBannedServerPatch
         {
             [HarmonyPrefix]
             [Obfuscation(ApplyToMembers = true, Exclude = true)]
