@@ -11,7 +11,7 @@ namespace RenleTia.Patches
 {
     internal class GraphicsPatch
     {
-        [HarmonyPatch(typeof(FoliageCell), "CalculateLOD", null)]
+        [HarmonyPatch(typeof(FoliageCell), "CalculateLOD")]
         internal static class FoliageCellPatch
         {
             [Obfuscation(ApplyToMembers = true, Exclude = true)]
@@ -25,7 +25,7 @@ namespace RenleTia.Patches
             }
         }
 
-        [HarmonyPatch(typeof(CameraSettings), "Update", null)]
+        [HarmonyPatch(typeof(CameraSettings), "Update")]
         internal static class CameraSettingsPatch
         {
             [Obfuscation(ApplyToMembers = true, Exclude = true)]
@@ -105,7 +105,7 @@ namespace RenleTia.Patches
             }
         }
 
-        [HarmonyPatch(typeof(ConVar.Graphics), "EnforceShadowDistanceBounds", null)]
+        [HarmonyPatch(typeof(ConVar.Graphics), "EnforceShadowDistanceBounds")]
         internal static class ShadowDistancePatch
         {
             [Obfuscation(ApplyToMembers = true, Exclude = true)]
@@ -121,7 +121,7 @@ namespace RenleTia.Patches
             }
         }
 
-        [HarmonyPatch(typeof(Climate), "GetFog", null)]
+        [HarmonyPatch(typeof(Climate), "GetFog")]
         internal static class FogPatch
         {
             [Obfuscation(ApplyToMembers = true, Exclude = true)]
@@ -137,7 +137,7 @@ namespace RenleTia.Patches
             }
         }
 
-        [HarmonyPatch(typeof(Climate), "GetRain", null)]
+        [HarmonyPatch(typeof(Climate), "GetRain")]
         internal static class RainPatch
         {
             [Obfuscation(ApplyToMembers = true, Exclude = true)]
@@ -153,7 +153,7 @@ namespace RenleTia.Patches
             }
         }
 
-        [HarmonyPatch(typeof(Climate), "GetSnow", null)]
+        [HarmonyPatch(typeof(Climate), "GetSnow")]
         internal static class SnowPatch
         {
             [Obfuscation(ApplyToMembers = true, Exclude = true)]
@@ -169,7 +169,7 @@ namespace RenleTia.Patches
             }
         }
 
-        [HarmonyPatch(typeof(Climate), "GetWind", null)]
+        [HarmonyPatch(typeof(Climate), "GetWind")]
         internal static class WindPatch
         {
             [Obfuscation(ApplyToMembers = true, Exclude = true)]
